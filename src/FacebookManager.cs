@@ -63,7 +63,6 @@ public class FacebookManager : MonoBehaviour
             yield return null;
         }
 
-        // leftApp is only cleared in this class, never set, so the browser path runs every time.
         if (leftApp)
         {
             leftApp = false;
@@ -80,6 +79,11 @@ public class FacebookManager : MonoBehaviour
     private void OnApplicationPause(bool pauseStatus)
     {
         Debug.Log("Udjiso");
+        // The game leaving means the app took over the page.
+        if (pauseStatus)
+        {
+            leftApp = true;
+        }
     }
     public void CheckLikes()
     {

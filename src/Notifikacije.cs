@@ -280,7 +280,7 @@ public class Notifikacije : MonoBehaviour {
 			dicNotifikacijeID.Add("backGame",1112330);
 			dicNotifikacijeID.Add("novaDreska",1112331);
 			dicNotifikacijeID.Add("nextOnSale",1112332);
-			dicNotifikacijeID.Add("dailyRewards",1112332);
+			dicNotifikacijeID.Add("dailyRewards",1112333);
 
 		}
 		if(dicNotifikacijeID.ContainsKey(text))

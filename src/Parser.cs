@@ -288,6 +288,7 @@ public class Parser
 			
 			typeIndex++;
 			listFullCategories.Add(model);
+			dicCategories.Add(model.name, model);
 		}
 
 

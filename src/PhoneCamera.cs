@@ -100,6 +100,7 @@ public class PhoneCamera : MonoBehaviour
         {
             cameraPlay.SetActive(true);
         }
+        MyPlayer.isInPhotoMode = true;
        
         
         }
@@ -113,6 +114,7 @@ public class PhoneCamera : MonoBehaviour
             StartCoroutine("StopCamera");
         }
         cameraPlay.SetActive(false);
+        MyPlayer.isInPhotoMode = false;
     }
 
     public void ResizeMaxThumb()

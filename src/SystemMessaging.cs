@@ -6,6 +6,10 @@ public class SystemMessaging : MonoBehaviour
 	private TextMesh systemText;
 	private Animator systemAnimator;
 	public static SystemMessaging Show;
+	/// <summary>
+	/// The address the internet check opens; runs and tests point it at this machine.
+	/// </summary>
+	public static string internetCheckAddress = "http://www.google.com";
 
 	private void Start()
 	{
@@ -40,7 +44,7 @@ public class SystemMessaging : MonoBehaviour
 		try
 		{
 			using (var client = new System.Net.WebClient())
-			using (client.OpenRead("http://www.google.com"))
+			using (client.OpenRead(internetCheckAddress))
 			{
 				return true;
 			}

@@ -37,10 +37,6 @@ public class ZenvirixCMS : MonoBehaviour
     // basic rules for object awake and start
     void Awake()
     {
-        // Wipes every saved PlayerPrefs key on each launch, including daily reward progress and
-        // the like flag read elsewhere.
-        PlayerPrefs.DeleteAll();
-
         // Renamed so native callbacks addressed by class name reach this object.
         gameObject.name = GetType().Name;
         DontDestroyOnLoad(gameObject);
@@ -324,8 +320,7 @@ public class ZenvirixCMS : MonoBehaviour
                 }
             default:
                 {
-                    Debug.Log("GRESKA. Lose prosledjena poruka f-ji InterstitialStatus");
-                    // This text names InterstitialStatus, though the log comes from StickeeStatus.
+                    Debug.Log("GRESKA. Lose prosledjena poruka f-ji StickeeStatus");
                     break;
                 }
         }
