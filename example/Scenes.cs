@@ -193,7 +193,7 @@ static class Scenes
         {
             GameObject flag = OnScreen(code, slider, camera, x, 1050, 10);
             With<SpriteRenderer>(flag).sprite = new Sprite(code);
-            Box(flag, 0.6f, 0.6f);
+            Box(flag, 0.8f, 0.8f);
             flag.layer = 11;
             x += 420;
         }
