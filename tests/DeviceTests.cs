@@ -1,7 +1,7 @@
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Threading;
 using Xunit;
 
 public class DeviceTests
@@ -147,17 +147,17 @@ public class DeviceTests
         // A server on this machine answers the check.
         TcpListener server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
-        Task answer = Task.Run(() =>
+        Thread answer = new Thread(() =>
         {
             using TcpClient client = server.AcceptTcpClient();
             using NetworkStream stream = client.GetStream();
-            stream.Read(new byte[4096], 0, 4096);
-            byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
-            stream.Write(reply, 0, reply.Length);
+            new StreamReader(stream).ReadLine();
+            stream.Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok"));
         });
+        answer.Start();
         using Game online = new Game(checkUrl: "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
         online.Run("wait 3.5", "send SystemMessaging CheckForInternetConnection", "wait 0.2");
-        Assert.True(answer.Wait(10000));
+        Assert.True(answer.Join(10000));
         Assert.Contains("text \"\"", online.Show("Poruka tekst"));
         server.Stop();
     }
