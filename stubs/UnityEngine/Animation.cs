@@ -48,7 +48,6 @@ namespace UnityEngine
         public float speed = 1f;
         public string name { get { return clip.name; } }
         public float length { get { return clip.length; } }
-        public bool enabled { get { return playing; } }
         public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
     }
 
@@ -145,7 +144,6 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { Set(name, value ? 1 : 0); }
-        public bool GetBool(string name) { return GetInteger(name) != 0; }
         public void SetInteger(string name, int value) { Set(name, value); }
         public int GetInteger(string name) { int v; return parameters.TryGetValue(name, out v) ? v : 0; }
 

@@ -47,7 +47,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -89,7 +88,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -126,8 +124,6 @@ namespace UnityEngine
             }
             if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
         public override string ToString() { return name + " (UnityEngine.GameObject)"; }
     }
@@ -231,7 +227,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime { get; internal set; } = 0.02f;
+        public static float deltaTime { get { return 0.02f; } }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
     }

@@ -31,7 +31,6 @@ namespace UnityEngine
     public struct WebCamDevice
     {
         public string name { get; internal set; }
-        public bool isFrontFacing { get; internal set; }
     }
 
     /// <summary>Two devices, the back camera and the front one. A texture is 16x16 until it plays,
@@ -40,7 +39,7 @@ namespace UnityEngine
     {
         public static WebCamDevice[] devices
         {
-            get { return new[] { new WebCamDevice { name = "Back camera" }, new WebCamDevice { name = "Front camera", isFrontFacing = true } }; }
+            get { return new[] { new WebCamDevice { name = "Back camera" }, new WebCamDevice { name = "Front camera" } }; }
         }
 
         int asked;
