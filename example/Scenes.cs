@@ -1,7 +1,6 @@
 // The host's part of the two scenes, which Unity would read from the scene files: the objects the
 // scripts look up (shared/SCENES.md), with blank placeholder art, sounds and fonts, what the inspector
 // sets, and the clips and animator states with their events.
-using System.Collections.Generic;
 using UnityEngine;
 
 static class Scenes
@@ -138,8 +137,8 @@ static class Scenes
         }
         Box(Obj("DevojkaHolder", null, new Vector3(-6.5f, 26.05f, 30f)), 1.2f, 3f);
 
-        foreach (string category in new[] { "Majice", "Pantalone", "Haljine" })
-            Button(category, main.gameObject, main, 70, 800 - 140 * System.Array.IndexOf(new[] { "Majice", "Pantalone", "Haljine" }, category), 10, 0.25f);
+        string[] categories = { "Majice", "Pantalone", "Haljine" };
+        for (int i = 0; i < categories.Length; i++) Button(categories[i], main.gameObject, main, 70, 800 - 140 * i, 10, 0.25f);
 
         GameObject list = Obj("Lista predmeta", main.gameObject, Vector3.zero);
         With<SkrolujPredmete>(list);
