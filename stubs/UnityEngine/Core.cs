@@ -114,14 +114,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
-            {
-                MethodInfo method = World.FindMethod(script.GetType(), methodName);
-                if (method == null) continue;
-                received = true;
-                object[] args = method.GetParameters().Length == 0 ? null : new object[] { value };
-                object result = World.Call(script, method, args);
-                if (result is IEnumerator) script.StartCoroutine((IEnumerator)result);
-            }
+                received |= World.Message(script, methodName, value);
             if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
 
@@ -293,12 +286,14 @@ namespace UnityEngine
             Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + where);
         }
 
-        internal static void Message(Component target, string name, object arg = null)
+        /// <summary>Calls the method if the component has it; false when it has none.</summary>
+        internal static bool Message(Component target, string name, object arg = null)
         {
             MethodInfo method = FindMethod(target.GetType(), name);
-            if (method == null) return;
+            if (method == null) return false;
             object result = Call(target, method, method.GetParameters().Length == 0 ? null : new object[] { arg });
             if (result is IEnumerator) ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
+            return true;
         }
 
         internal static void Wake(Component c)
