@@ -74,6 +74,12 @@ static class Program
                 Host.Pause(paused);
                 Frame();
                 break;
+            case "back":
+                // The phone's back key, pressed and released within one frame.
+                Host.KeyUp(KeyCode.Escape);
+                Frame();
+                Host.KeyUp(KeyCode.None);
+                break;
             case "orientation":
                 Host.Orientation(words[1] == "left" ? DeviceOrientation.LandscapeLeft : DeviceOrientation.LandscapeRight);
                 Frame();
@@ -115,12 +121,12 @@ static class Program
         Frame();
     }
 
-    /// <summary>Two fingers 200 px apart about the screen's middle, each moving by its own
+    /// <summary>Two fingers 150 px apart about the screen's middle, each moving by its own
     /// offset.</summary>
     static void Fingers(Vector3 first, Vector3 second)
     {
         Vector3 middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-        Vector3 a = middle - new Vector3(100, 0, 0), b = middle + new Vector3(100, 0, 0);
+        Vector3 a = middle - new Vector3(75, 0, 0), b = middle + new Vector3(75, 0, 0);
         int steps = Steps(first.magnitude > second.magnitude ? first : second);
         Host.Touches(Finger(0, a, Vector3.zero, TouchPhase.Began), Finger(1, b, Vector3.zero, TouchPhase.Began));
         Frame();

@@ -96,7 +96,6 @@ static class Scenes
         With<IntroLoading>(Obj("IntroLoading"));
         With<ZenvirixCMS>(Obj("CMS"));
         With<ZenvirixManager>(Obj("Manager"));
-        With<Notifikacije>(Obj("Notifikacije"));
 
         GameObject fake = Obj("FakeLoading");
         With<FakeLoading>(fake);
@@ -113,14 +112,21 @@ static class Scenes
 
     /// <summary>The room. Each camera looks along +z at its own part of the world, so a ray of one
     /// never reaches what another sees; labels and panels that nobody taps stand where no camera
-    /// looks.</summary>
+    /// looks. Start runs in the order the scripts are built: the strip builds its items before
+    /// MainClass opens the first category and LanguageManager sets their BUY labels, and
+    /// Notifikacije checks last, when all it needs is there.</summary>
     static void Soba()
     {
+        // Camera.main: the interface's orthographic camera, with the vertical list and the photo
+        // view in its view.
+        Camera ui = NewCamera("Camera interfejs", null, new Vector3(0, 0, -20), true);
+        ui.tag = "MainCamera";
+        Strip(ui);
+
         // The doll, its stand and the camera that turns around it.
         GameObject holder = Obj("holder kamere", null, new Vector3(-6.25f, 26.9478f, 5.88f));
         Camera main = NewCamera("Main Camera", holder, Vector3.zero, false);
         main.fieldOfView = 18;
-        main.tag = "MainCamera";
         With<MainClass>(main.gameObject);
         With<RotateGirl>(main.gameObject).thisCamera = main;
 
@@ -140,19 +146,20 @@ static class Scenes
         string[] categories = { "Majice", "Pantalone", "Haljine" };
         for (int i = 0; i < categories.Length; i++) Button(categories[i], main.gameObject, main, 70, 800 - 140 * i, 10, 0.25f);
 
-        GameObject list = Obj("Lista predmeta", main.gameObject, Vector3.zero);
+        GameObject list = Obj("Lista predmeta", ui.gameObject, Vector3.zero);
         With<SkrolujPredmete>(list);
-        for (int i = 0; i < 3; i++) Button("Item lista_" + i, list, main, 650, 800 - 140 * i, 10, 0.25f);
+        for (int i = 0; i < 3; i++) Button("Item lista_" + i, list, ui, 650, 800 - 140 * i, 10, 0.8f);
 
-        GameObject photo = Obj("PhoneCamera holder", main.gameObject, new Vector3(0, 0, 10));
+        GameObject photo = Obj("PhoneCamera holder", ui.gameObject, new Vector3(0, 0, 10));
         GameObject phoneCamera = Obj("PhoneCamera", photo);
         Art(phoneCamera, "Kamera");
         With<PhoneCamera>(phoneCamera);
 
         Intro();
-        Languages();
-        Strip(main);
         Interface();
+        Languages();
+        // Kept across loads by its own Awake.
+        With<Notifikacije>(Obj("Notifikacije"));
     }
 
     static void Intro()
@@ -188,27 +195,30 @@ static class Scenes
 
         GameObject slider = Obj("Jezici slajder", null, new Vector3(2000, 0, 0));
         float x = 150;
-        foreach (string code in new[] { "_en", "_ar" })
+        foreach (string code in new[] { "_en", "_ar", "_kor" })
         {
             GameObject flag = OnScreen(code, slider, camera, x, 1050, 10);
             With<SpriteRenderer>(flag).sprite = new Sprite(code);
             Box(flag, 0.8f, 0.8f);
             flag.layer = 11;
-            x += 420;
+            x += 210;
         }
     }
 
     /// <summary>The item strip at the bottom of the screen. HorizontalMultyScroll puts its column
-    /// 0.34 left of the main camera, and its camera starts the strip at the view's left edge.</summary>
-    static void Strip(Camera main)
+    /// 0.34 left of Camera.main's right edge, and its camera starts the strip at the view's left
+    /// edge.</summary>
+    static void Strip(Camera ui)
     {
         const float itemSize = 1.2f, halfView = 5f * 720 / 1280;
-        float column = main.transform.position.x - 0.34f;
+        float column = ui.transform.position.x + halfView - 0.34f;
         GameObject parent = Obj("Scroll holder", null, new Vector3(column - itemSize / 2 + halfView, -1000, -10));
         Camera camera = NewCamera("scroll_Camera", parent, Vector3.zero, true);
         HorizontalMultyScroll scroll = With<HorizontalMultyScroll>(camera.gameObject);
         scroll.listScrollsGameObject.Add(Obj("Kolona", null, new Vector3(column, -1004.2f, 0)));
         scroll.sizePoolOfScroll = 6;
+        // The strip follows the finger one to one, then glides on.
+        scroll.forcePower = 1;
 
         GameObject item = Obj("Predmet", null, new Vector3(0, -3000, 0));
         item.transform.localScale = new Vector3(itemSize, itemSize, 1);

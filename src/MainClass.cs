@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.IO;
 
 /// <summary>
@@ -12,7 +11,7 @@ public class MainClass : MonoBehaviour
 	private HorizontalMultyScroll scroll;
 	private GameObject devojka;
 
-	IEnumerator Start()
+	void Start()
 	{
 		MyPlayer.SetPlayer();
 		HidePartOfGirl.XmlModelsPart(Resources.Load("XML/ModelsPart").ToString());
@@ -41,8 +40,8 @@ public class MainClass : MonoBehaviour
 		scroll = GameObject.Find("scroll_Camera").GetComponent<HorizontalMultyScroll>();
 		HorizontalMultyScroll.OnClicked += itemClicked;
 
-		// The item strip builds its items in its own Start, so the first category opens a frame later.
-		yield return null;
+		// The item strip has built its items in its own Start, which the scene runs first; the
+		// first category is open before an unlock due at start reopens it (ResetCategory).
 		otvoriKategoriju(0);
 	}
 

@@ -19,7 +19,7 @@ public class DeviceTests
     }
 
     [Fact]
-    public void The_doll_spins_under_a_finger_and_in_photo_mode_two_fingers_zoom_until_a_double_tap()
+    public void The_doll_spins_under_a_finger_and_in_photo_mode_two_fingers_zoom_or_drag_it_within_bounds_until_a_double_tap()
     {
         using Game game = Game.InRoom();
         game.Run("drag DevojkaHolder 100 0");
@@ -33,8 +33,15 @@ public class DeviceTests
         game.Run("pinch -150");
         Assert.True(Game.Number(game.Show("Main Camera"), "fov") > zoomed);
 
+        // Two fingers moving together drag the doll, which stops at its bounds.
+        game.Run("pan 300 0", "pan 0 100");
+        float[] doll = Game.Vector(game.Show("Postolje"), "position");
+        Assert.InRange(doll[0], -5.8f, -5.7f);
+        Assert.InRange(doll[1], 26.1f, 26.3f);
+
         game.Run("tap DevojkaHolder", "tap DevojkaHolder");
         Assert.Contains("fov 18.00", game.Show("Main Camera"));
+        Assert.Contains("position (-6.50, 26.05, 30.00)", game.Show("Postolje"));
         game.Run("send PhoneCamera HideThumb", "pinch 400");
         Assert.Contains("fov 18.00", game.Show("Main Camera"));
     }
@@ -50,17 +57,17 @@ public class DeviceTests
         game.Run("send ZenvirixCMS OnPermissionStatus GRANTED#CAMERA", "send PhoneCamera ResizeMaxThumb", "wait 0.5");
         string live = game.Show("PhoneCamera");
         Assert.Contains("PhoneCamera: active renderer on material Kamera color RGBA(1.000, 1.000, 1.000, 1.000) texture Front camera", live);
-        Assert.Contains("scale (-3.17, 5.63, 20.00)", live);
+        Assert.Contains("scale (-10.00, 17.78, 20.00)", live);
         Assert.Contains("Interfejs splash ekran_6: active", game.Show("Interfejs splash ekran_6"));
         Assert.Contains("animation stopped", game.Show("Main Camera2"));
 
         game.Run("orientation right");
-        Assert.Contains("scale (3.17, -5.63, 20.00)", game.Show("PhoneCamera"));
+        Assert.Contains("scale (10.00, -17.78, 20.00)", game.Show("PhoneCamera"));
         game.Run("send PhoneCamera SwitchCamera", "wait 0.5");
         Assert.Contains("texture Back camera", game.Show("PhoneCamera"));
-        Assert.Contains("scale (-3.17, -5.63, 20.00)", game.Show("PhoneCamera"));
+        Assert.Contains("scale (-10.00, -17.78, 20.00)", game.Show("PhoneCamera"));
         game.Run("orientation left", "wait 0.1");
-        Assert.Contains("scale (3.17, 5.63, 20.00)", game.Show("PhoneCamera"));
+        Assert.Contains("scale (10.00, 17.78, 20.00)", game.Show("PhoneCamera"));
 
         game.Run("send PhoneCamera TakeSnapshot", "wait 0.5");
         Assert.Contains("renderer on material Kamera color RGBA(1.000, 1.000, 1.000, 1.000) texture Texture2D 360x640", game.Show("PhoneCamera"));

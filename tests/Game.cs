@@ -24,6 +24,8 @@ sealed class Game : IDisposable
     readonly List<string> lines = new List<string>();
     readonly string clock;
     public readonly string Data;
+    /// <summary>What the game printed while it started and loaded the room.</summary>
+    public string Started;
     double offset;
     int read, syncs;
     bool restarted;
@@ -70,7 +72,7 @@ sealed class Game : IDisposable
     public static Game InRoom(DateTime? date = null)
     {
         Game game = new Game(date);
-        game.Run("wait 3.5");
+        game.Started = game.Run("wait 3.5");
         return game;
     }
 
@@ -119,13 +121,13 @@ sealed class Game : IDisposable
         return float.Parse(Regex.Match(line, key + @" (-?[\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Ends the game and starts it again on the same data, at the same date.</summary>
-    public Game Restart()
+    /// <summary>Ends the game and starts it again on the same data, the given days later.</summary>
+    public Game Restart(double days = 0)
     {
         Quit();
         restarted = true;
-        Game next = new Game(Now, Data);
-        next.Run("wait 3.5");
+        Game next = new Game(Now.AddDays(days), Data);
+        next.Started = next.Run("wait 3.5");
         return next;
     }
 

@@ -16,9 +16,9 @@ public class StartTests
         Assert.Contains("text \"1000\"", game.Show("Money"));
         Assert.Contains("SoundClick: active", game.Show("SoundClick"));
         Assert.Contains("Notifikacije: active", game.Show("Notifikacije"));
-        // The loading popup's background stands one unit in front of the room's main camera,
-        // which is at z 5.88 when the room loads.
-        Assert.Equal(6.88f, Game.Vector(game.Show("Loading pozadina"), "position")[2], 3);
+        // The loading popup's background stands one unit in front of the room's Camera.main.
+        float[] camera = Game.Vector(game.Show("Camera interfejs"), "position");
+        Assert.Equal(new[] { 0f, 0f, camera[2] + 1 }, Game.Vector(game.Show("Loading pozadina"), "position"));
     }
 
     [Fact]
@@ -39,7 +39,7 @@ public class StartTests
     }
 
     [Fact]
-    public void A_flag_changes_the_language_texts_and_font_and_the_choice_lasts()
+    public void A_flag_changes_the_language_texts_and_font_the_choice_lasts_and_the_back_key_closes_the_list()
     {
         using Game first = Game.InRoom();
         first.Run("tap ButtonLanguage");
@@ -49,10 +49,23 @@ public class StartTests
         Assert.Contains("text \"\uFE90\uFECC\uFEDF\uFE8D\"", play);
         Assert.Contains("material Fallback material", play);
         Assert.Contains("sprite _ar", first.Show("ButtonLanguage"));
-        Assert.Contains("text \"\uFEAE\uFE98\uFEB7\uFE8D\"", first.Show("item0_0/BUY/BUY tekst"));
 
-        using Game second = first.Restart();
+        // At the next start, on a Saturday, the strip and the reminders are in Arabic too.
+        using Game second = first.Restart(3);
         Assert.Contains("text \"\uFE90\uFECC\uFEDF\uFE8D\"", second.Show("Play"));
+        Assert.Contains("text \"\uFEAE\uFE98\uFEB7\uFE8D\" size 0.0100 renderer off material Fallback material", second.Show("item0_0/BUY/BUY tekst"));
+        Assert.Contains("native: SendNotification(\uFE94\uFEF4\uFEE3\uFEEE\uFEF4\uFEDF\uFE8D \uFE95\uFE82\uFED3\uFE8E\uFEDC\uFEE4\uFEDF\uFE8D, 86400, 1112333)", second.Started);
+        Assert.Contains("native: SendNotification(\uFEBE\uFED4\uFEA8\uFEE3 \uFEAE\uFECC\uFEB4\uFE91 \uFECA\uFEC4\uFED8\uFEDF\uFE8D \uFEDE\uFEDB, 5", second.Started);
+
+        // The back key closes the list, and a flag tapped then changes nothing.
+        second.Run("tap ButtonLanguage", "back", "wait 0.6");
+        Assert.DoesNotContain("PromenaJezika", second.Run("tap _en"));
+        Assert.Contains("text \"\uFE90\uFECC\uFEDF\uFE8D\"", second.Show("Play"));
+
+        second.Run("tap ButtonLanguage", "tap _kor");
+        Assert.Contains("text \"시작\" size 0.0100 renderer on material Korean material", second.Show("Play"));
+        Assert.Contains("text \"받기\"", second.Show("Collect"));
+        Assert.Contains("text \"구매\"", second.Show("item0_0/BUY/BUY tekst"));
         second.Run("tap ButtonLanguage", "tap _en");
         Assert.Contains("text \"Play\" size 0.0100 renderer on material Regular material", second.Show("Play"));
         Assert.Contains("text \"Buy\"", second.Show("item0_0/BUY/BUY tekst"));

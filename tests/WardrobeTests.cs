@@ -35,7 +35,7 @@ public class WardrobeTests
     {
         using Game game = Game.InRoom();
         float start = Game.Vector(game.Show("scroll_Camera"), "position")[0];
-        game.Run("drag item0_3 -400 0");
+        game.Run("drag item0_4 -680 0");
         // The pool holds six items: the first two now show the seventh and eighth tops.
         Assert.Contains("material majica_zlatna", game.Show("item0_0"));
         Assert.Contains("material majica_ljubicasta", game.Show("item0_1"));
@@ -74,6 +74,13 @@ public class WardrobeTests
         Assert.Contains("Pantalone_1: inactive", second.Show("Pantalone_1"));
         Assert.Contains("Rame_Levo: active", second.Show("Rame_Levo"));
         Assert.Equal("###0\n###1\nHaljina leta###2\n", File.ReadAllText(Path.Combine(second.Data, "DressedItem.txt")));
+
+        // A top takes the dress off, and what only the dress covered shows again.
+        second.Run("tap Majice", "wait 0.2", "tap item0_0");
+        Assert.Contains("Haljina_2: inactive", second.Show("Haljina_2"));
+        Assert.Contains("Majica_1: active", second.Show("Majica_1"));
+        Assert.Contains("Kukovi_Guza: active", second.Show("Kukovi_Guza"));
+        Assert.Contains("Stomak_Ledja_Gore: inactive", second.Show("Stomak_Ledja_Gore"));
     }
 
     [Fact]

@@ -154,8 +154,8 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
         public static DeviceOrientation deviceOrientation { get; internal set; } = DeviceOrientation.Portrait;
 
-        /// <summary>The console has no keys.</summary>
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        internal static KeyCode released;
+        public static bool GetKeyUp(KeyCode key) { return key == released; }
     }
 
     /// <summary>What Unity itself does for the game: its scenes, frames, input and pauses.</summary>
@@ -176,6 +176,8 @@ namespace UnityEngine
         }
 
         public static void Touches(params Touch[] touches) { Input.touches = touches; }
+        /// <summary>The key released this frame, or KeyCode.None.</summary>
+        public static void KeyUp(KeyCode key) { Input.released = key; }
         public static void Orientation(DeviceOrientation orientation) { Input.deviceOrientation = orientation; }
 
         public static void Pause(bool paused)
