@@ -155,7 +155,7 @@ namespace UnityEngine
         public static DeviceOrientation deviceOrientation { get; internal set; } = DeviceOrientation.Portrait;
 
         internal static KeyCode released;
-        public static bool GetKeyUp(KeyCode key) { return key == released; }
+        public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && key == released; }
     }
 
     /// <summary>What Unity itself does for the game: its scenes, frames, input and pauses.</summary>
