@@ -194,14 +194,16 @@ static class Scenes
         Clips(panel, "Language ulazi", Clip(0.5f));
 
         GameObject slider = Obj("Jezici slajder", null, new Vector3(2000, 0, 0));
-        float x = 150;
+        // Clear of the columns of Play, the studio button and ButtonLanguage, which Intro.Update
+        // presses first when the scrolled list brings a flag over them.
+        float x = 60;
         foreach (string code in new[] { "_en", "_ar", "_kor" })
         {
             GameObject flag = OnScreen(code, slider, camera, x, 1050, 10);
             With<SpriteRenderer>(flag).sprite = new Sprite(code);
             Box(flag, 0.8f, 0.8f);
             flag.layer = 11;
-            x += 210;
+            x += 200;
         }
     }
 

@@ -42,8 +42,11 @@ public class StartTests
     public void A_flag_changes_the_language_texts_and_font_the_choice_lasts_and_the_back_key_closes_the_list()
     {
         using Game first = Game.InRoom();
-        first.Run("tap ButtonLanguage");
-        Assert.Contains("native: PromenaJezika(_ar (UnityEngine.GameObject))", first.Run("tap _ar"));
+        // A flag tapped on the scrolled list, down or up, changes the language and does not start the intro.
+        first.Run("tap ButtonLanguage", "drag _ar 0 -100", "wait 0.5");
+        string tapped = first.Run("tap _ar");
+        Assert.Contains("native: PromenaJezika(_ar (UnityEngine.GameObject))", tapped);
+        Assert.DoesNotContain("usao sam", tapped);
         // "العب" shaped and ordered for left-to-right drawing: beh final, ain medial, lam initial, alef.
         string play = first.Show("Play");
         Assert.Contains("text \"\uFE90\uFECC\uFEDF\uFE8D\"", play);
@@ -62,7 +65,8 @@ public class StartTests
         Assert.DoesNotContain("PromenaJezika", second.Run("tap _en"));
         Assert.Contains("text \"\uFE90\uFECC\uFEDF\uFE8D\"", second.Show("Play"));
 
-        second.Run("tap ButtonLanguage", "tap _kor");
+        second.Run("tap ButtonLanguage", "drag _kor 0 120", "wait 0.5");
+        Assert.Contains("native: PromenaJezika(_kor (UnityEngine.GameObject))", second.Run("tap _kor"));
         Assert.Contains("text \"시작\" size 0.0100 renderer on material Korean material", second.Show("Play"));
         Assert.Contains("text \"받기\"", second.Show("Collect"));
         Assert.Contains("text \"구매\"", second.Show("item0_0/BUY/BUY tekst"));
