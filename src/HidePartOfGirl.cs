@@ -134,9 +134,9 @@ public class HidePartOfGirl : MonoBehaviour
 	{
 		foreach(var item in arrPartsName)
 		{
-			if(dicPartsGirl.ContainsKey(item))
+			PartGirl partGirl = getPartGirl(item);
+			if(partGirl != null)
 			{
-				PartGirl partGirl = dicPartsGirl[item];				
 				if(partGirl.numOfHide == 0)
 				{
 					partGirl.gameObject.SetActive(true);

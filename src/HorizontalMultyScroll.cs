@@ -266,7 +266,7 @@ public class HorizontalMultyScroll : MonoBehaviour
 					}
 
 					((QuadItem) tempG1.GetComponent("QuadItem")).Index =(helpCurrentIndex - 2 + helpScroll.listScrollItems.Count ) * listScrollsData.Count + n;
-					if(((QuadItem) tempG1.GetComponent("QuadItem")).Index >= NumberOfItem)
+					if(((QuadItem) tempG1.GetComponent("QuadItem")).Index >= sizeOfAllItems)
 					{
 						tempG1.SetActive(false);
 					}
@@ -341,6 +341,7 @@ public class HorizontalMultyScroll : MonoBehaviour
 		currentIndex=0;
 		myTransform.localPosition = Vector3.zero;
 		NumberOfItem = sizeOfList;
+		sizeOfAllItems = sizeOfList;
 		yield return null;
 		
 		for(int i = 0 ; i < listScrollsGameObject.Count ; i++)

@@ -296,10 +296,12 @@ public class LanguageManager : MonoBehaviour
 		lang_share.GetComponent<TextMesh>().font = gameFont;
 		lang_share.GetComponent<Renderer>().material = gameFont.material;
 
+		GameObject.Find("WatchVideoIText").GetComponent<TextMesh> ().characterSize = 0.01f;
 		GameObject.Find("WatchVideoIText").GetComponent<TextMesh> ().text = WatchVideo;
 		TextMeshExtensions.AdjustFontSize(GameObject.Find("WatchVideoIText").GetComponent<TextMesh>(), true, true);
 		GameObject.Find("scroll_Camera").GetComponent<HorizontalMultyScroll>().setBuyFont(gameFont);
 
+		GameObject.Find("WatchVideoAText").GetComponent<TextMesh> ().characterSize = 0.01f;
 		GameObject.Find("WatchVideoAText").GetComponent<TextMesh> ().text = WatchVideo;
 		TextMeshExtensions.AdjustFontSize(GameObject.Find("WatchVideoAText").GetComponent<TextMesh>(), true, true);
 
@@ -324,6 +326,14 @@ public class LanguageManager : MonoBehaviour
 		lang_play.GetComponent<TextMesh>().characterSize = 0.01f;
 		lang_play.GetComponent<TextMesh>().text = play;
 		TextMeshExtensions.AdjustFontSize(lang_play.GetComponent<TextMesh>(), true, true);
+
+		lang_removeAds.GetComponent<TextMesh>().characterSize = 0.01f;
+		lang_removeAds.GetComponent<TextMesh>().text = removeAds;
+		TextMeshExtensions.AdjustFontSize(lang_removeAds.GetComponent<TextMesh>(), true, true);
+
+		lang_restore.GetComponent<TextMesh>().characterSize = 0.01f;
+		lang_restore.GetComponent<TextMesh>().text = restore;
+		TextMeshExtensions.AdjustFontSize(lang_restore.GetComponent<TextMesh>(), true, true);
 
 		lang_collect.GetComponent<TextMesh>().characterSize = 0.01f;
 		lang_collect.GetComponent<TextMesh>().text = collect;

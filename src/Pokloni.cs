@@ -20,7 +20,8 @@ public class Pokloni : MonoBehaviour
         textDole = gameObject.transform.FindChild("textDole").gameObject;
 
         // setMaterials fills indices 0–2, so the items must be added in this order. The list is
-        // static and only appended to.
+        // static, so a popup started again drops the items of the one before.
+        listItem.Clear();
         listItem.Add(item1);
         listItem.Add(item2);
         listItem.Add(item3);

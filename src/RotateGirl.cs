@@ -37,7 +37,7 @@ public class RotateGirl : MonoBehaviour
 			// PINCH - Zumiranje
 			// If the touch is moving... 
 
-			else if (Input.touches[0].phase == TouchPhase.Moved && Input.touches[1].phase == TouchPhase.Moved) 
+			else if (Input.touches[0].phase == TouchPhase.Moved || Input.touches[1].phase == TouchPhase.Moved) 
             {			
 				// Once a gesture is classified as zoom or drag, it keeps that mode until the touch
 				// count stops being two.
@@ -247,7 +247,7 @@ public class RotateGirl : MonoBehaviour
             if (isDoubleTouch)
             {
                 isDoubleTouch = false;
-                if ((DateTime.Now - startTimeDouble).Seconds * 1000 + (DateTime.Now - startTimeDouble).Milliseconds < 500)
+                if ((DateTime.Now - startTimeDouble).TotalMilliseconds < 500)
                 {
 
                     RestartToStartValue();
@@ -261,7 +261,7 @@ public class RotateGirl : MonoBehaviour
 
 
             }
-            else if ((DateTime.Now - startTimeTap).Seconds * 1000 + (DateTime.Now - startTimeTap).Milliseconds < 150)
+            else if ((DateTime.Now - startTimeTap).TotalMilliseconds < 150)
             {
 
                 isDoubleTouch = true;

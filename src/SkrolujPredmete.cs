@@ -29,6 +29,7 @@ public class SkrolujPredmete : MonoBehaviour {
 			//Start
 			startY = endY = Input.mousePosition.y;
 			moved = false ;
+			aap = 0;
 			
 			clicked = true;
 			

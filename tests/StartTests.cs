@@ -69,6 +69,7 @@ public class StartTests
         Assert.Contains("native: PromenaJezika(_kor (UnityEngine.GameObject))", second.Run("tap _kor"));
         Assert.Contains("text \"시작\" size 0.0100 renderer on material Korean material", second.Show("Play"));
         Assert.Contains("text \"받기\"", second.Show("Collect"));
+        Assert.Contains("text \"광고 제거\"", second.Show("RemoveAds"));
         Assert.Contains("text \"구매\"", second.Show("item0_0/BUY/BUY tekst"));
         second.Run("tap ButtonLanguage", "tap _en");
         Assert.Contains("text \"Play\" size 0.0100 renderer on material Regular material", second.Show("Play"));
